@@ -205,6 +205,29 @@ namespace Widgets
 			Redraw();
 		}
 
+		// rebuild data and current point drawings
+		private void UpdateDrawings()
+		{
+			if (data != null) {
+				datadrawing = new DataDrawing(data, axis);
+			} else {
+				datadrawing = null;
+			}
+			if (showcurrent && data != null) {
+				PointF[] points = new PointF[data.Length];
+				for (int i = 0; i < data.Length; i++) {
+					points[i] = new PointF(axis == null ? i : axis[i], data[i]);
+				}
+				currentdrawing = new PointIndexDrawing(points);
+				currentdrawing.RedrawRequired += new RedrawDelegate(RedrawRequest);
+			} else {
+				currentdrawing = null;
+			}
+			UpdateViewBounds();
+			// redraw
+			Redraw();
+		}
+
 		#endregion
 
 		#region Public Overriden Methods

@@ -62,5 +62,18 @@ namespace Pendulum
                 return res;
             }
         }
+
+        public double[] M
+        {
+            get
+            {
+                double[] res = new double[2];
+
+                res[0] = 1;
+                res[1] = 1;
+
+                return res;
+            }
+        }
     }
 }

@@ -44,6 +44,7 @@ namespace Pendulum
 		private System.Windows.Forms.TextBox wExtLevel;
 
 		private System.Windows.Forms.Button wPlay;
+		private System.Windows.Forms.Button wExportGif;
 
 		private Widgets.PlaneGraph wEqualPhase;
 		private Widgets.PlaneGraph wOriginalPhase;
@@ -122,6 +123,7 @@ namespace Pendulum
 			this.wTimeIntervalLabel = new System.Windows.Forms.Label();
 			this.wGraphPage = new System.Windows.Forms.TabPage();
 			this.wPlay = new System.Windows.Forms.Button();
+			this.wExportGif = new System.Windows.Forms.Button();
 			this.wDisturbanceGraph = new Widgets.ValueGraph();
 			this.wControlGraph = new Widgets.ValueGraph();
 			this.wOriginalPhase = new Widgets.PlaneGraph();
@@ -368,6 +370,7 @@ namespace Pendulum
 			// wGraphPage
 			// 
 			this.wGraphPage.Controls.Add(this.wPlay);
+			this.wGraphPage.Controls.Add(this.wExportGif);
 			this.wGraphPage.Controls.Add(this.wDisturbanceGraph);
 			this.wGraphPage.Controls.Add(this.wControlGraph);
 			this.wGraphPage.Controls.Add(this.wOriginalPhase);
@@ -391,6 +394,16 @@ namespace Pendulum
 			this.wPlay.TabIndex = 4;
 			this.wPlay.Text = "Play";
 			this.wPlay.Click += new EventHandler(wPlay_Click);
+			// 
+			// wExportGif
+			// 
+			this.wExportGif.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+			this.wExportGif.Location = new System.Drawing.Point(772, 233);
+			this.wExportGif.Name = "wExportGif";
+			this.wExportGif.Size = new System.Drawing.Size(88, 23);
+			this.wExportGif.TabIndex = 5;
+			this.wExportGif.Text = "Export...";
+			this.wExportGif.Click += new EventHandler(wExportGif_Click);
 			// 
 			// wDisturbanceGraph
 			// 
@@ -647,6 +660,46 @@ namespace Pendulum
 			wControlGraph.Axis = wDisturbanceGraph.Axis = null;
 
 			ResumeAllRedraw();
+			}
+
+		private void LoadResults()
+			{
+			SuspendAllRedraw();
+
+			PointF[] equal = ToPoints(sim.GetEquivalentPositions());
+			wEqualPhase.AddDrawing(new PolylineDrawing(equal));
+			wEqualPhase.AddDrawing(new PointIndexDrawing(equal));
+
+			PointF[] original = ToPoints(sim.GetPositions());
+			wOriginalPhase.AddDrawing(new PolylineDrawing(original));
+			wOriginalPhase.AddDrawing(new PointIndexDrawing(original));
+
+			wControlGraph.Axis = wDisturbanceGraph.Axis = ToFloats(sim.GetTimeAxis());
+			wControlGraph.Data = FirstComponent(sim.GetControls());
+			wDisturbanceGraph.Data = FirstComponent(sim.GetDisturbances());
+
+			ResumeAllRedraw();
+			}
+		private static PointF[] ToPoints(double[][] v)
+			{
+			PointF[] res = new PointF[v.Length];
+			for(int i = 0; i < v.Length; ++i)
+				res[i] = new PointF((float)v[i][0], (float)v[i][1]);
+			return res;
+			}
+		private static float[] ToFloats(double[] v)
+			{
+			float[] res = new float[v.Length];
+			for(int i = 0; i < v.Length; ++i)
+				res[i] = (float)v[i];
+			return res;
+			}
+		private static float[] FirstComponent(double[][] v)
+			{
+			float[] res = new float[v.Length];
+			for(int i = 0; i < v.Length; ++i)
+				res[i] = (float)v[i][0];
+			return res;
 			}
 
 		private void SuspendAllRedraw()
