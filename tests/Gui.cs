@@ -41,6 +41,39 @@ namespace Pendulum.Tests
             Assert.True(done());
         }
 
+        // answers the next save dialog with the file name
+        public static System.Windows.Forms.Timer AnswerSaveDialog(Form form, string file)
+        {
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
+            answer.Interval = 100;
+            answer.Tick += delegate
+            {
+                foreach (Form dialog in Application.OpenForms)
+                    if (dialog != form && dialog.AcceptButton != null)
+                    {
+                        answer.Stop();
+                        foreach (Control c in Descendants(dialog))
+                            if (c is ComboBox)
+                                c.Text = file;
+                        dialog.AcceptButton.PerformClick();
+                        return;
+                    }
+            };
+            answer.Start();
+            return answer;
+        }
+
+        static Control[] Descendants(Control parent)
+        {
+            System.Collections.ArrayList all = new System.Collections.ArrayList();
+            foreach (Control c in parent.Controls)
+            {
+                all.Add(c);
+                all.AddRange(Descendants(c));
+            }
+            return (Control[])all.ToArray(typeof(Control));
+        }
+
         // types the start point and clicks Calculate, then waits for the results
         public static MainForm Calculated(string x1, string x2)
         {

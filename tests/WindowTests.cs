@@ -25,6 +25,15 @@ namespace Pendulum.Tests
         }
 
         [Fact]
+        public void AnInvalidFieldKeepsCalculateDisabledWhenTheDisturbanceChanges()
+        {
+            MainForm form = Gui.Start();
+            Gui.Field<TextBox>(form, "wStartX1").Text = "abc";
+            Gui.Field<RadioButton>(form, "wExtremalDisturbance").Checked = true;
+            Assert.False(Gui.Field<Button>(form, "wCalculate").Enabled);
+        }
+
+        [Fact]
         public void CalculateLoadsAllFourGraphs()
         {
             MainForm form = Gui.Calculated("2", "1");
@@ -66,23 +75,7 @@ namespace Pendulum.Tests
             MainForm form = Gui.Calculated("2", "1");
             string file = Path.Combine(Path.GetTempPath(), "pendulum-export-test.gif");
             File.Delete(file);
-            // answers the save dialog with the file name
-            Timer answer = new Timer();
-            answer.Interval = 100;
-            answer.Tick += delegate
-            {
-                foreach (Form dialog in Application.OpenForms)
-                    if (dialog != form && dialog.AcceptButton != null)
-                    {
-                        answer.Stop();
-                        foreach (Control c in Descendants(dialog))
-                            if (c is ComboBox)
-                                c.Text = file;
-                        dialog.AcceptButton.PerformClick();
-                        return;
-                    }
-            };
-            answer.Start();
+            Gui.AnswerSaveDialog(form, file);
             Gui.Click(form, "wExportGif_Click");
 
             byte[] head = new byte[6];
@@ -93,15 +86,16 @@ namespace Pendulum.Tests
                 Assert.Equal(201, gif.GetFrameCount(FrameDimension.Time));
         }
 
-        static Control[] Descendants(Control parent)
+        [Fact]
+        public void ExportBeforeAnyCalculationWritesNothing()
         {
-            System.Collections.ArrayList all = new System.Collections.ArrayList();
-            foreach (Control c in parent.Controls)
-            {
-                all.Add(c);
-                all.AddRange(Descendants(c));
-            }
-            return (Control[])all.ToArray(typeof(Control));
+            MainForm form = Gui.Start();
+            string file = Path.Combine(Path.GetTempPath(), "pendulum-export-none.gif");
+            File.Delete(file);
+            Timer answer = Gui.AnswerSaveDialog(form, file);
+            Gui.Click(form, "wExportGif_Click");
+            answer.Stop();
+            Assert.False(File.Exists(file));
         }
     }
 }

@@ -823,11 +823,11 @@ namespace Pendulum
 			}
 		private void ValidateControlSelect(object sender, System.EventArgs e)
 			{
-			wCalculate.Enabled = true;
+			wCalculate.Enabled = CheckAllValues();
 			}
 		private void wExportGif_Click(object sender, System.EventArgs e)
 			{
-			if(diaExportGif.ShowDialog() == DialogResult.OK)
+			if(sim != null && diaExportGif.ShowDialog() == DialogResult.OK)
 				{			
 				AnimatedGifEncoder gifenc = new AnimatedGifEncoder();
 				gifenc.Start(diaExportGif.FileName);
