@@ -28,6 +28,49 @@ namespace Pendulum.Tests
         }
 
         [Fact]
+        public void AValueGraphWithEmptyDataDrawsNothing()
+        {
+            ValueGraph g = new ValueGraph();
+            g.ShowCurrent = true;
+            g.Data = new float[0];
+            g.DrawToImage(new Bitmap(10, 10));
+            g.Axis = new float[0];
+            g.DrawToImage(new Bitmap(10, 10));
+            Assert.True(g.View.IsEmpty);
+        }
+
+        [Fact]
+        public void AGraphOfNoSizeRedrawsWithoutFailing()
+        {
+            PlaneGraph g = new PlaneGraph();
+            System.IntPtr shown = g.Handle;
+            g.Size = new Size(0, 0);
+            g.ForceRedraw();
+        }
+
+        // a graph that keeps one scale on both axes
+        class SquareGraph : PlaneGraph
+        {
+            public SquareGraph()
+            {
+                UniqueMetric = true;
+            }
+        }
+
+        [Fact]
+        public void AUniqueMetricViewFollowsTheWindowBackAndForth()
+        {
+            SquareGraph g = new SquareGraph();
+            g.Size = new Size(200, 100);
+            g.AddDrawing(new PolylineDrawing(new PointF[] { new PointF(0, 0), new PointF(10, 10) }));
+            ViewBounds wide = g.View;
+            Assert.Equal(new float[] { -5, 15, 0, 10 }, new float[] { wide.XMin, wide.XMax, wide.YMin, wide.YMax });
+            g.Size = new Size(100, 200);
+            g.Size = new Size(200, 100);
+            Assert.Equal(wide, g.View);
+        }
+
+        [Fact]
         public void BoundsUniteAndInflate()
         {
             ViewBounds b = ViewBounds.Empty;
@@ -54,6 +97,8 @@ namespace Pendulum.Tests
             Assert.Equal(0f, plain.View.XMax);
             plain.SelectIndexed()[0].Index = 1;
             Assert.Equal(10f, plain.View.XMin);
+            max.MaximumBounds = false;
+            Assert.Equal(0f, max.View.XMax);
         }
 
         [Fact]

@@ -77,7 +77,7 @@ namespace Widgets
 				bounds.IncreaseX(0);
 				bounds.IncreaseX(data.Length - 1);
 			}
-			else
+			else if (axis.Length > 0)
 			{
 				bounds.IncreaseX(axis[0]);
 				bounds.IncreaseX(axis[axis.Length - 1]);

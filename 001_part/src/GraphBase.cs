@@ -38,6 +38,8 @@ namespace Widgets
 		#region Private Fields
 		// view bounds
 		private ViewBounds view;
+		// view bounds as set, before the unique metric widens them
+		private ViewBounds viewset;
 		// window limits
 		private Rectangle window;
 		// adjustments
@@ -110,10 +112,10 @@ namespace Widgets
 			set
 			{
 				// skip the same value
-				if (view == value) {
+				if (viewset == value) {
 					return;
 				}
-				view = value;
+				viewset = value;
 				// update scale
 				UpdateScale();
 			}
@@ -159,8 +161,9 @@ namespace Widgets
 			window.Width -= ul_adjust.X + lr_adjust.X;
 			window.Height -= ul_adjust.Y + lr_adjust.Y;
 
-			// reset scale
+			// reset scale and view
 			xscale = yscale = xtrans = ytrans = 0;
+			view = viewset;
 
 			// return if view is empty
 			if (view.IsEmpty) {
@@ -297,6 +300,10 @@ namespace Widgets
 		// make actual picture fill entire window
 		private void RePaint(Graphics screen)
 		{
+			// nothing to paint in a window of no size
+			if (ClientSize.Width == 0 || ClientSize.Height == 0) {
+				return;
+			}
 			// setup image
 			Bitmap image = new Bitmap(ClientSize.Width, ClientSize.Height);
 			// draw on it

@@ -51,7 +51,8 @@ namespace Widgets
 			set
 			{
 				maxbounds = value;
-				// inform redraw required
+				// update view bounds and inform redraw required
+				UpdateViewBounds();
 				Redraw();
 			}
 		}

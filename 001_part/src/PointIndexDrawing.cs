@@ -35,7 +35,7 @@ namespace Widgets
 		// override method Draw
 		public override void Draw(Graphics draw, GraphBase graph)
 		{
-			if (!Show) {
+			if (!Show || points.Length == 0) {
 				return;
 			}
 
@@ -54,7 +54,7 @@ namespace Widgets
 		// calculates bounds
 		protected override void UpdateBounds()
 		{
-			bounds = GetIndexBounds(index);
+			bounds = points.Length == 0 ? ViewBounds.Empty : GetIndexBounds(index);
 		}
 
 		// calculates united bounds
