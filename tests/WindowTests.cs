@@ -54,6 +54,17 @@ namespace Pendulum.Tests
         }
 
         [Fact]
+        public void AnIntervalShorterThanHalfAStepDrawsTheStartPointAlone()
+        {
+            MainForm form = Gui.Start();
+            Gui.Field<TextBox>(form, "wTimeInterval").Text = "0.01";
+            Gui.Click(form, "wCalculate_Click");
+            PlaneGraph g = Gui.Field<PlaneGraph>(form, "wOriginalPhase");
+            Gui.PumpUntil(() => g.SelectIndexed().Length > 0);
+            g.DrawToImage(new Bitmap(100, 100));
+        }
+
+        [Fact]
         public void TheSliderMovesEveryCurrentPointAndTheTime()
         {
             MainForm form = Gui.Calculated("2", "1");

@@ -31,7 +31,7 @@ namespace Widgets
 		// override method Draw
 		public override void Draw(Graphics draw, GraphBase graph)
 		{
-			if (!Show) {
+			if (!Show || points.Length < 2) {
 				return;
 			}
 
