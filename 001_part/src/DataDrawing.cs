@@ -67,9 +67,8 @@ namespace Widgets
 		private void UpdateBounds()
 		{
 			bounds = ViewBounds.Empty;
-			foreach (float Y in data)
+			foreach (float y in data)
 			{
-				float y = Y;
 				bounds.IncreaseY(y);
 			}
 			if (axis == null)

@@ -178,14 +178,14 @@ namespace Widgets
 				xscale = Math.Min(xscale, -yscale);
 				yscale = -xscale;
 				// update view
-				float x_inflate = (float)(window.Width / xscale - view.XDelta);
-				float y_inflate = (float)(window.Height / (-yscale) - view.YDelta);
+				float x_inflate = window.Width / xscale - view.XDelta;
+				float y_inflate = window.Height / (-yscale) - view.YDelta;
 				view.Inflate(x_inflate / 2, y_inflate / 2);
 			}
 
 			// translation
-			xtrans = (float)(-view.XMin * xscale + window.X);
-			ytrans = (float)(-view.YMin * yscale + window.Height + window.Y);
+			xtrans = -view.XMin * xscale + window.X;
+			ytrans = -view.YMin * yscale + window.Height + window.Y;
 		}
 		#endregion
 
