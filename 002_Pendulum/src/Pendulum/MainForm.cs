@@ -607,39 +607,29 @@ namespace Pendulum
 				}
 			else
 				{
-				double[,] A = p.A;
-				double[,] B = p.B;
-				double[,] C = p.C;
 				int discrType = 0; // RPRK
 				int controlFunc = 1;
-				double[] Mu = p.Mu;
 				double[] Lambda = new double[] {param.Ext_Level};
-				double[] M = p.M;
 				double startTime = 0;
-                double calcTime = param.TimeInterval; // calculation time
-                double timeDelta = param.TimeDelta; // Time delta
                 double initialStep = 0.2;
                 int sturmtries = 15;
                 double sturmdelta = 4;
                 bool osin = false;
 
-                SwitchControlParam cp = new SwitchControlParam(A, B, C, discrType, controlFunc, Mu, Lambda, 
-                    M, startTime, calcTime, timeDelta, initialStep, sturmdelta, sturmtries, osin);
+                SwitchControlParam cp = new SwitchControlParam(p.A, p.B, p.C, discrType, controlFunc, p.Mu, Lambda, 
+                    p.M, startTime, param.TimeInterval, param.TimeDelta, initialStep, sturmdelta, sturmtries, osin);
 				if(second is SwitchControl)
 					((SwitchControl)second).Param = cp;
 				else
 					second = new SwitchControl(cp);
 				}
 			
-			double[,] A2 = p.A;
-			double[,] B2 = p.B;
-			double[,] C2 = p.C;
 			double[] startPos = new double[] {param.StartX1, param.StartX2};
-			double startTime2 = 0;
-            double calcTime2 = param.TimeInterval; // calculation time
-            double timeDelta2 = param.TimeDelta; // Time delta
-            SimulatorParam sp = new SimulatorParam(A2, B2, C2, startPos, startTime2, calcTime2, 
-                timeDelta2, first, second);
+            SimulatorParam sp = new SimulatorParam(p.A, p.B, p.C, startPos,
+				0, // start time
+				param.TimeInterval, // calculation time
+				param.TimeDelta, // time delta
+				first, second);
 			if(sim != null)
 				sim.Param = sp;
 			else
